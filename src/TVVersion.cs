@@ -5,5 +5,6 @@ public enum TVVersion {
 	GeneralVersion	= 1,			// General edition
 	MidevelVersion	= 2,
 	ZenbenoTelecomVersion	= 3,
-	MelritraVersion	= 4
+	MelritraVersion	= 4,
+	SyriDorVersion	= 5
 }
