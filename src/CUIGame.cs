@@ -830,10 +830,16 @@ public class CUIGame: MainUI
         {
             ReturnBtn(returnBtn.gameObject);
         });
+        Button reopenBtn = SettlementParent.transform.Find("reopenBtn").GetComponent<Button>();
+        reopenBtn.onClick.AddListener(delegate
+        {
+            ReopenBtn(reopenBtn.gameObject);
+        });
 
         // Index 0 of this list is the return button. Determine maps index 0 to ReturnBtn and index
         // 1 to ReopenBtn.
         settlementList.Add(returnBtn.gameObject);
+        settlementList.Add(reopenBtn.gameObject);
     }
 
     void ReturnBtn(GameObject obj)

@@ -1,0 +1,154 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Constant;
+
+public class MatchTests
+{
+    static CPlayer StartMatch(string prefs)
+    {
+        HostScene.Build(prefs);
+        Commands.Execute("click UIStart/startBtn");
+        Runner.Frames(5);
+        return Main.mainPlayer;
+    }
+
+    static CPlayer Bot(int n)
+    {
+        return Main.scenarioManage.mapPlayer.Values.Where(p => p.playerType == 2 && !p.IsDeath()).ElementAt(n);
+    }
+
+    static string Ui(string path)
+    {
+        return Commands.Execute("show UIGame/" + path);
+    }
+
+    [Fact]
+    public void MatchStarts() { Sandbox.Run(typeof(MatchTests), nameof(MatchStartsBody), Sandbox.PrefsFile()); }
+
+    public static void MatchStartsBody(string prefs)
+    {
+        CPlayer me = StartMatch(prefs);
+        var players = Main.scenarioManage.mapPlayer.Values.ToList();
+        Assert.Equal(12, players.Count);
+        Assert.Single(players, p => p.playerType == 1);
+        Assert.Equal(1, me.playerType);
+        Assert.Equal(Hero.Instance.name, me.m_name);
+        Assert.Equal(200, Main.scenarioManage.mapDroprops.Values.Count(d => d.type == DropProps.EXP));
+        Assert.Equal(249, Main.scenarioManage.mapDroprops.Count);
+        Assert.NotNull(GameObject.Find("Xuanwo"));
+        Assert.Equal(3, me.m_life);
+        Assert.Equal(me.m_maxHp, me.m_curHp);
+
+        // 飞机一直向前飞，按左键向左转
+        Vector3 pos = me.obj.transform.position;
+        float angle = me.obj.transform.eulerAngles.z;
+        Input.Hold(KeyCode.LeftArrow);
+        Runner.Frames(3);
+        Input.Release(KeyCode.LeftArrow);
+        Assert.NotEqual(pos, me.obj.transform.position);
+        Assert.True(Mathf.DeltaAngle(angle, me.obj.transform.eulerAngles.z) > 0);
+        Runner.Frames(300);
+        Assert.Equal(0, Debug.errorCount);
+    }
+
+    [Fact]
+    public void KillsMakeComboAndAnnouncement() { Sandbox.Run(typeof(MatchTests), nameof(KillsMakeComboAndAnnouncementBody), Sandbox.PrefsFile()); }
+
+    public static void KillsMakeComboAndAnnouncementBody(string prefs)
+    {
+        CPlayer me = StartMatch(prefs);
+        CPlayer victim = Bot(0);
+        victim.Hurt(100000, me);
+        Bot(0).Hurt(100000, me);
+        Bot(0).Hurt(100000, me);
+        KillData kd = KillManage.Instance.GetKillData(me.m_oid);
+        Assert.Equal(3, kd.totalKillNum);
+        Assert.Equal(3, kd.GetComboNum());
+        Assert.True(victim.IsDeath());
+        Assert.Equal(2, victim.m_life);
+        Assert.Contains("digits=3 ", Ui("combo"));
+        Runner.Frame();
+        Assert.Contains("击杀了", Ui("announcement"));
+        bool combo = false;
+        for (int i = 0; i < 300 && !combo; i++)
+        {
+            Runner.Frame();
+            combo = (Ui("announcement") + Ui("announcement1")).Contains("正在大杀特杀");
+        }
+        Assert.True(combo);
+
+        // 3 秒后满血复活；主角死亡结束连杀
+        Assert.False(victim.IsDeath());
+        Assert.Equal(victim.m_maxHp, victim.m_curHp);
+        me.Hurt(100000, victim);
+        Assert.Equal(0, kd.GetComboNum());
+        Assert.Equal(3, kd.maxComboNum);
+        Assert.Equal(1, KillManage.Instance.GetKillData(victim.m_oid).totalKillNum);
+        Assert.Equal(2, me.m_life);
+    }
+
+    [Fact]
+    public void PickupsAndLevelUp() { Sandbox.Run(typeof(MatchTests), nameof(PickupsAndLevelUpBody), Sandbox.PrefsFile()); }
+
+    public static void PickupsAndLevelUpBody(string prefs)
+    {
+        CPlayer me = StartMatch(prefs);
+        CDropProps ray = Main.scenarioManage.mapDroprops.Values.First(d => d.type == DropProps.RayBall);
+        ray.transform.position = me.obj.transform.position;
+        Runner.Frame();
+        Assert.Equal(AttackType.ERay, me.skillManage.curUse);
+        Assert.Equal(3, me.skillManage.GetProps());
+        Assert.Contains("击光球", Ui("promptParent/upgrade"));
+        Assert.True(Vector3.Distance(ray.transform.position, me.obj.transform.position) > 15);
+        for (int i = 0; i < 3; i++)
+        {
+            me.SendSkill(me.skillManage.curUse);
+        }
+        Assert.Equal(AttackType.EMissile, me.skillManage.curUse);
+
+        // 护盾挡住伤害
+        me.OpenShield(5);
+        me.Hurt(50, Bot(0));
+        Assert.Equal(me.m_maxHp, me.m_curHp);
+
+        // 升级：等级、生命上限、提示
+        int maxHp = me.m_maxHp;
+        me.AddExp(me.statAttribute.GetMaxExp() - me.statAttribute.GetCurExp() + 5);
+        Assert.Equal(2, me.statAttribute.GetLv());
+        Assert.Equal(5, me.statAttribute.GetCurExp());
+        Assert.Equal(maxHp + 10, me.m_maxHp);
+        Assert.Contains("等级提升", Ui("promptParent/upgrade"));
+    }
+
+    [Fact]
+    public void LastDeathOpensSettlement() { Sandbox.Run(typeof(MatchTests), nameof(LastDeathOpensSettlementBody), Sandbox.PrefsFile()); }
+
+    public static void LastDeathOpensSettlementBody(string prefs)
+    {
+        CPlayer me = StartMatch(prefs);
+        int gold = Hero.Instance.currency.GetGold();
+        me.AddExp(1250);
+        while (me.m_life > 0)
+        {
+            Assert.False(Main.isSuspended);
+            for (int i = 0; i < 200 && me.IsDeath(); i++)
+            {
+                Runner.Frame();
+            }
+            me.Hurt(100000, Bot(0));
+        }
+        Assert.True(Main.isSuspended);
+        Assert.False(Main.isGame);
+        Assert.True(GameObject.Find("Canvas").transform.Find("UIGame/settlementParent").gameObject.activeSelf);
+        KillData kd = KillManage.Instance.GetKillData(me.m_oid);
+        int reward = me.statAttribute.GetIntegral() / 100 + kd.totalKillNum * 4 + kd.maxComboNum * 4;
+        Assert.True(reward >= 12);
+        Assert.Equal(gold + reward, Hero.Instance.currency.GetGold());
+
+        // 结算后游戏冻结
+        Vector3 pos = me.obj.transform.position;
+        Runner.Frames(30);
+        Assert.Equal(pos, me.obj.transform.position);
+    }
+}
