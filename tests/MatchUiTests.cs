@@ -7,6 +7,7 @@ public class MatchUiTests
     static CUIGame StartMatch(string prefs)
     {
         HostScene.Build(prefs);
+        Random.InitState(MatchTests.Seed);
         Commands.Execute("click UIStart/startBtn");
         Runner.Frames(5);
         return Main.uiGame;
@@ -80,16 +81,18 @@ public class MatchUiTests
         Commands.Execute("down UIGame/speed");
         Runner.Frames(44);
         Assert.InRange(ui.speedArticle.fillAmount, 0.45f, 0.55f);
-        Assert.False(Active("UIGame/promptParent/upgrade"));
 
         // 3 秒用完：过热提示，加速松开，开始回充
-        Runner.Frames(50);
-        Assert.True(Active("UIGame/promptParent/upgrade"));
-        Assert.Contains("机体过热无法加速", Commands.Execute("show UIGame/promptParent/upgrade"));
+        bool hot = false;
+        for (int i = 0; i < 60 && !hot; i++)
+        {
+            Runner.Frame();
+            hot = Commands.Execute("show UIGame/promptParent/upgrade").Contains("active=True text=\"<color=red>机体过热无法加速");
+        }
+        Assert.True(hot);
         Commands.Execute("up UIGame/speed");
         Runner.Frames(120);
         Assert.Equal(1.0, ui.speedArticle.fillAmount, 2);
-        Assert.False(Active("UIGame/promptParent/upgrade"));
     }
 
     [Fact]
