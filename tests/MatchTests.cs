@@ -5,9 +5,10 @@ using Constant;
 
 public class MatchTests
 {
-    public static int Seed = 3;
+    // 固定随机种子：机器人的行动不会改变测试结果
+    const int Seed = 3;
 
-    static CPlayer StartMatch(string prefs)
+    public static CPlayer StartMatch(string prefs)
     {
         HostScene.Build(prefs);
         Random.InitState(Seed);

@@ -6,10 +6,7 @@ public class MatchUiTests
 {
     static CUIGame StartMatch(string prefs)
     {
-        HostScene.Build(prefs);
-        Random.InitState(MatchTests.Seed);
-        Commands.Execute("click UIStart/startBtn");
-        Runner.Frames(5);
+        MatchTests.StartMatch(prefs);
         return Main.uiGame;
     }
 
