@@ -24,11 +24,12 @@ public class CBullet : MonoBehaviour
         obj.transform.position = owner.transform.position;
         obj.transform.eulerAngles = new Vector3(0, 0, angle);
         CBullet b = obj.GetComponent<CBullet>();
+        bool isBullet = type == AttackType.EBullet;
         b.m_owner = owner;
-        b.m_target = target;
+        // 只有导弹类追踪目标
+        b.m_target = isBullet || type == AttackType.ERay ? null : target;
         b.m_type = type;
         b.m_damage = owner.GetAttack(type);
-        bool isBullet = type == AttackType.EBullet;
         b.m_speed = isBullet ? 200 : (type == AttackType.ERay ? 320 : owner.GetMissileSpeed());
         b.m_lifeTime = isBullet ? 0.8f : 4f;
         b.m_radius = type == AttackType.ERay ? 14 : 10;
@@ -39,11 +40,6 @@ public class CBullet : MonoBehaviour
             tag += target.transform.up * Vector3.Distance(tag, owner.transform.position) / 200 * 40;
             Vector3 dir = tag - owner.transform.position;
             obj.transform.eulerAngles = new Vector3(0, 0, Mathf.Atan2(-dir.x, dir.y) * Mathf.Rad2Deg);
-            b.m_target = null;
-        }
-        if (type == AttackType.ERay)
-        {
-            b.m_target = null;
         }
         owner.AddShot();
     }
