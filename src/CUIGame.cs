@@ -123,11 +123,12 @@ public class CUIGame: MainUI
     void ClerPlayer(GameObject obj) 
     {
         // Destroys every health bar, the main player's included, while clearing only the other
-        // players.
+        // players. dicHang is emptied with them, as in DataClear.
         foreach (var i in dicHang)
         {
             Destroy(i.Value.tran.gameObject);
         }
+        dicHang.Clear();
         Main.uiSmallMap.Clear();
         foreach (var i in Main.scenarioManage.mapPlayer) 
         {
@@ -736,9 +737,9 @@ public class CUIGame: MainUI
     public void RefreshRanking()
     {
         int a = 0;
-        if (intList == null)
+        if (intList == null || intList.Length != Main.scenarioManage.mapPlayer.Count)
         {
-            // Sized once, from the player count at the first refresh.
+            // Sized from the player count, again whenever it changes.
             intList = new int[Main.scenarioManage.mapPlayer.Count];
             strList = new string[Main.scenarioManage.mapPlayer.Count];
         }
@@ -755,8 +756,9 @@ public class CUIGame: MainUI
         int k = 0;
         foreach (var i in dicRanking)
         {
-            // Row k shows the k-th highest integral after Sort.
-            i.Value.RefreshShow(strList[k], intList[k].ToString());
+            // Row k shows the k-th highest integral after Sort; rows past the player count are empty.
+            bool hasPlayer = k < intList.Length;
+            i.Value.RefreshShow(hasPlayer ? strList[k] : string.Empty, hasPlayer ? intList[k].ToString() : string.Empty);
             k++;
         }
     }

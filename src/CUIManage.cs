@@ -67,6 +67,7 @@ public class CUIManage
         m_Canvas = GetCanvas();
         if(m_Canvas == null)
         {
+            GameObject.Destroy(obj);
             return null;
         }
         obj.transform.SetParent(m_Canvas.transform);
@@ -81,8 +82,8 @@ public class CUIManage
 
   
         // Screens outlive scene loads, matching the cache in m_UILib that would otherwise hold
-        // destroyed objects.
-        GameObject.DontDestroyOnLoad(obj);
+        // destroyed objects. Only a root object can be kept, so the canvas root holding the screen is.
+        GameObject.DontDestroyOnLoad(obj.transform.root.gameObject);
         MainUI obj_temp = obj.GetComponent<MainUI>();
         obj_temp.OpenUI(key);
         AddUI(obj_temp, (int)key);

@@ -26,12 +26,12 @@ public class KillData
         KillPrompt();
     }
     /// <summary>
-    /// Runs the streak-ended announcement first, since it reads comboNum and curKillOid before both
-    /// are zeroed below.
+    /// Runs the streak-ended announcement first, since it reads comboNum before it is zeroed below.
+    /// killerOid is the player who ended the streak, 0 when nobody did.
     /// </summary>
-    public void EndCombo()
+    public void EndCombo(int killerOid)
     {
-        EndKIll();
+        EndKIll(killerOid);
         if (comboNum > maxComboNum)
         {
             maxComboNum = comboNum;
@@ -103,7 +103,7 @@ public class KillData
         // From 8 kills on, the message no longer changes and the 7-kill sound is replayed.
         if (comboNum >= 8)
         {
-            evevtStr = "<color=blue>" + player.m_name + "</color>" + "<color=golden>正在超越神啦</color>";
+            evevtStr = "<color=blue>" + player.m_name + "</color>" + "<color=#ffd700ff>正在超越神啦</color>";
             Main.audioControl.PlaySound(AudioType.EDeathSound, Sound.E7K);
         }      
         Main.uiGame.AddAnnouncement(evevtStr);
@@ -111,20 +111,20 @@ public class KillData
     /// <summary>
     /// A streak-ended message is only shown for streaks of 3 or more.
     /// </summary>
-    public void EndKIll()
+    public void EndKIll(int killerOid)
     {
         //连杀终结广播
         if (comboNum >= 3)
         {
             CPlayer player = Main.scenarioManage.GetPlayerData(oid);
-            CPlayer killTagPlayer = Main.scenarioManage.GetPlayerData(curKillOid);
+            CPlayer killTagPlayer = Main.scenarioManage.GetPlayerData(killerOid);
 
             if (player != Main.mainPlayer
             && killTagPlayer != Main.mainPlayer)
             {
                 return;
             }
-            if (null == player)
+            if (null == killTagPlayer)
             {
                 string name1 = "<color=blue>" + player.m_name + "</color>";
                 string name2 = "意外被终结";

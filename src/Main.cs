@@ -127,7 +127,7 @@ public class MyAPI : MonoBehaviour {
     }
 
     public void ShowInterstitialVideo() {
-        androidAdmobApi.InterstitialToPlay();
+        androidAdmobApi.InterstitialToPlayVideo();
     }
 
     public void ShowReward() {

@@ -70,7 +70,10 @@ public class ScenarioManage : MonoBehaviour {
     {
         foreach (var item in mapPlayer)
         {
-            item.Value.Clear();
+            if (item.Value != null)
+            {
+                item.Value.Clear();
+            }
         }
         mapPlayer.Clear();
         foreach (var item in mapDroprops)
@@ -151,7 +154,7 @@ public class ScenarioManage : MonoBehaviour {
             GameObject pran = GameObject.Find("pran/instructions");
             Main.cameraMove.parentRocker = GameObject.Find("pran").transform;
             pran.transform.localPosition = new Vector3(0, 8.0f, 0);
-            pran.transform.localRotation = new Quaternion(0, 0, 0, 0);
+            pran.transform.localRotation = Quaternion.identity;
             playerData.roateObj = pran.transform;
             name = Hero.Instance.name;
             GameObject tagPos = GameObject.Find("tagPos");
@@ -237,11 +240,13 @@ public class ScenarioManage : MonoBehaviour {
             LoadDropExpData(3, target, posTrant);
             LoadDropExpData(3, target, posTrant);
             privateExpCount = 0;
+            return;
         }
         if (privateExpCount == 15)
         {
             LoadDropExpData(2, target, posTrant);
             privateExpCount = 0;
+            return;
         }
         // A remainder of exactly 5 spawns no orb and empties the pool.
         if (privateExpCount == 5)
@@ -276,11 +281,13 @@ public class ScenarioManage : MonoBehaviour {
             LoadDropExpData(3, null, posTrant);
             LoadDropExpData(3, null, posTrant);
             publicExpCount = 0;
+            return;
         }
         if (publicExpCount == 15)
         {
             publicExpCount = 0;
             LoadDropExpData(2, null, posTrant);
+            return;
         }
         if (publicExpCount == 5)
         {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -71,28 +72,35 @@ public class MatchTests
         Assert.True(victim.IsDeath());
         Assert.Equal(2, victim.m_life);
         Assert.Contains("digits=3 ", Ui("combo"));
-        Runner.Frame();
-        Assert.Contains("击杀了", Ui("announcement"));
-        bool combo = false;
-        for (int i = 0; i < 300 && !combo; i++)
-        {
-            Runner.Frame();
-            combo = (Ui("announcement") + Ui("announcement1")).Contains("正在大杀特杀");
-        }
-        Assert.True(combo);
 
-        // 3 秒后满血复活；主角死亡结束连杀
+        // 主角死亡结束连杀
+        CPlayer killer = Bot(0);
+        me.Hurt(100000, killer);
+        Assert.Equal(0, kd.GetComboNum());
+        Assert.Equal(3, kd.maxComboNum);
+        Assert.Equal(1, KillManage.Instance.GetKillData(killer.m_oid).totalKillNum);
+        Assert.Equal(2, me.m_life);
+
+        // 3 秒后满血复活；公告依次播出，护盾让机器人在此之前不再击杀主角
+        me.OpenShield(60);
+        HashSet<string> seen = new HashSet<string>();
         for (int i = 0; i < 120 && victim.IsDeath(); i++)
         {
             Runner.Frame();
+            seen.Add(Ui("announcement") + Ui("announcement1"));
         }
         Assert.False(victim.IsDeath());
         Assert.Equal(victim.m_maxHp, victim.m_curHp);
-        me.Hurt(100000, victim);
-        Assert.Equal(0, kd.GetComboNum());
-        Assert.True(kd.maxComboNum >= 3);
-        Assert.Equal(1, KillManage.Instance.GetKillData(victim.m_oid).totalKillNum);
-        Assert.Equal(2, me.m_life);
+        string ended = killer.m_name + "</color>终结了<color=red>" + me.m_name;
+        for (int i = 0; i < 1500 && !string.Join("\n", seen).Contains(ended); i++)
+        {
+            Runner.Frame();
+            seen.Add(Ui("announcement") + Ui("announcement1"));
+        }
+        string shown = string.Join("\n", seen);
+        Assert.Contains("<color=white>击杀了</color> <color=red>" + victim.m_name, shown);
+        Assert.Contains("正在大杀特杀", shown);
+        Assert.Contains(ended, shown);
     }
 
     [Fact]
@@ -128,6 +136,23 @@ public class MatchTests
         Assert.Equal(5, me.statAttribute.GetCurExp());
         Assert.Equal(maxHp + 10, me.m_maxHp);
         Assert.Contains("等级提升", Ui("promptParent/upgrade"));
+
+        // 击杀掉落：经验各一半，20 掉两个 10 的经验球，15 掉一个
+        Transform drop = GameObject.Find("drop").transform;
+        int orbs = drop.childCount;
+        Main.scenarioManage.LoadDropExp(me.m_oid, 40, me.obj.transform.position, me);
+        Assert.Equal(orbs + 4, drop.childCount);
+        Main.scenarioManage.LoadDropExp(me.m_oid, 30, me.obj.transform.position, me);
+        Assert.Equal(orbs + 6, drop.childCount);
+
+        // 人数少于排行的五行：多出的行为空
+        foreach (CPlayer p in Main.scenarioManage.mapPlayer.Values.Where(p => p != me).ToList())
+        {
+            Main.scenarioManage.mapPlayer.Remove(p.m_oid);
+        }
+        me.AddExp(5);
+        Assert.Contains("text=\"" + me.m_name + "\"", Ui("ranking/name0"));
+        Assert.Contains("text=\"\"", Ui("ranking/name1"));
     }
 
     [Fact]

@@ -315,7 +315,7 @@ public class CPlayer : MonoBehaviour
         }
         // 连杀音效先播，同一帧的爆炸音不会打断它
         Main.audioControl.PlaySound(AudioType.EDeathSound, Sound.EExplosionDeath);
-        KillManage.Instance.GetKillData(m_oid).EndCombo();
+        KillManage.Instance.GetKillData(m_oid).EndCombo(killer != null ? killer.m_oid : 0);
         Main.uiGame.RefreshCombo();
         m_life--;
         Main.uiGame.RefreshLife(m_oid, m_life);
