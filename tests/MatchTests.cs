@@ -92,10 +92,12 @@ public class MatchTests
         Assert.False(victim.IsDeath());
         Assert.Equal(victim.m_maxHp, victim.m_curHp);
         string ended = killer.m_name + "</color>终结了<color=red>" + me.m_name;
-        for (int i = 0; i < 1500 && !string.Join("\n", seen).Contains(ended); i++)
+        string current = string.Empty;
+        for (int i = 0; i < 1500 && !current.Contains(ended); i++)
         {
             Runner.Frame();
-            seen.Add(Ui("announcement") + Ui("announcement1"));
+            current = Ui("announcement") + Ui("announcement1");
+            seen.Add(current);
         }
         string shown = string.Join("\n", seen);
         Assert.Contains("<color=white>击杀了</color> <color=red>" + victim.m_name, shown);
