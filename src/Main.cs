@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class AndroidAdmobAPI : MonoBehaviour {
     public static   AndroidJavaObject activity;
     public static string diamond = "Diamond";//钻石标签
-    public static string plane = "Plane";//戦闘機标签
+    public static string plane = "Plane";//飞机标签
     public static AndroidAdmobAPI Instance { get; private set; }
 
     /// <summary>
@@ -73,7 +73,7 @@ public class AndroidAdmobAPI : MonoBehaviour {
         }
     }
 
-    //购买戦闘機
+    //购买飞机
     public void BuyPhone(int planeNum) {
         Debug.Log("或许想要买飞机？？？");
         if (Application.platform == RuntimePlatform.Android) {
@@ -97,7 +97,7 @@ public class AndroidAdmobAPI : MonoBehaviour {
         }
     }
 
-    //获取戦闘機
+    //获取飞机
     public void GetPhone(string planeNum) {
         Main.uiMall.GetPhone(int.Parse(planeNum));
     }
@@ -137,7 +137,7 @@ public class MyAPI : MonoBehaviour {
 
     }
 
-    //购买戦闘機
+    //购买飞机
     public void BuyPlane(int planeNum) {
         androidAdmobApi.BuyPhone(planeNum);
     }
@@ -170,12 +170,12 @@ public class Hero {
     /// This is also the highest plane position in use, since AddPlandCurLv numbers positions from
     /// it.
     /// </summary>
-    public  int HavePlaneCount;//戦闘機数量
+    public  int HavePlaneCount;//飞机数量
     public int oid;
     public bool isRocker; //是否是摇杆模式
     public  Currency currency = new Currency();//游戏货币
-    public Dictionary<int, PlandCurLv> havePlane = new Dictionary<int, PlandCurLv>(); //已拥有的戦闘機
-    public PlandCurLv curPlandCurLv;     //当前戦闘機
+    public Dictionary<int, PlandCurLv> havePlane = new Dictionary<int, PlandCurLv>(); //已拥有的飞机
+    public PlandCurLv curPlandCurLv;     //当前飞机
     #endregion
 
     #region 私有化构造函数
@@ -202,7 +202,7 @@ public class Hero {
     }
  
     /// <summary>
-    /// 添加戦闘機
+    /// 添加飞机
     /// </summary>
     public PlandCurLv AddPlandCurLv(int id) {
         // A plane already owned is returned unchanged, so adding the same id twice never raises
@@ -223,7 +223,7 @@ public class Hero {
     }
 
     /// <summary>
-    /// 获取戦闘機数据通过ID
+    /// 获取飞机数据通过ID
     /// </summary>
     public PlandCurLv GetPlandCurLvData(int id) {
         // TryGetValue leaves this null when the id is not owned, so callers get null rather than
@@ -235,7 +235,7 @@ public class Hero {
     }
 
     /// <summary>
-    /// 获取戦闘機数据POS
+    /// 获取飞机数据POS
     /// </summary>
     public PlandCurLv GetPosPlandCurLvData(int pos) {
         PlandCurLv what=null;
@@ -251,14 +251,14 @@ public class Hero {
     }
 
     /// <summary>
-    /// 是否拥有了此戦闘機
+    /// 是否拥有了此飞机
     /// </summary>
     public  bool IsHavePlane(int id) {
         return havePlane.ContainsKey(id);
     }
 
     /// <summary>
-    /// 获得上一个或下一个戦闘機的位置，起始位置1
+    /// 获得上一个或下一个飞机的位置，起始位置1
     /// </summary>
     public int GetPlane(int type)
     {
