@@ -1070,7 +1070,7 @@ public class CUIGame: MainUI
                 if (Main.version == TVVersion.SyriDorVersion)
                 {
                     CUIManage.Instance.LoadOrOpenUI(EUIType.UIStart);
-                    Main.uiShart.QuitBtn(null);
+                    Main.uiStart.QuitBtn(null);
                     Main.UItype = EUIType.UIGame;
                     CUIManage.Instance.pointerCanvas.sortingOrder = 2;
                 }
@@ -1079,7 +1079,7 @@ public class CUIGame: MainUI
                 if (Main.version == TVVersion.SyriDorVersion)
                 {
                     CUIManage.Instance.LoadOrOpenUI(EUIType.UIStart);
-                    Main.uiShart.QuitBtn(null);
+                    Main.uiStart.QuitBtn(null);
                     Main.UItype = EUIType.UIGame;
                     CUIManage.Instance.pointerCanvas.sortingOrder = 2;
                 }
@@ -1092,7 +1092,7 @@ public class CUIGame: MainUI
                 if (Main.version == TVVersion.SyriDorVersion)
                 {
                     CUIManage.Instance.LoadOrOpenUI(EUIType.UIStart);
-                    Main.uiShart.QuitBtn(null);
+                    Main.uiStart.QuitBtn(null);
                     Main.UItype = EUIType.UIGame;
                     CUIManage.Instance.pointerCanvas.sortingOrder = 2;
                 }

@@ -187,7 +187,7 @@ public class CUIRole : MainUI
         int pos = Hero.Instance.GetPlane(1);
         SelectPlane(pos);
         RefreshLv();
-        Main.uiShart.RefreshPlaneShow();
+        Main.uiStart.RefreshPlaneShow();
     }
     private void DownBtn(GameObject obj)
     {
@@ -200,7 +200,7 @@ public class CUIRole : MainUI
         int pos = Hero.Instance.GetPlane(2);
         SelectPlane(pos);
         RefreshLv();
-        Main.uiShart.RefreshPlaneShow();
+        Main.uiStart.RefreshPlaneShow();
         Main.audioControl.PlaySound(AudioType.EbtnSound, Sound.Ebtn);
     }
     /// <summary>
@@ -571,7 +571,7 @@ public class CUIRole : MainUI
         if (Main.version == TVVersion.SyriDorVersion)
         {
             CUIManage.Instance.LoadOrOpenUI(EUIType.UIStart);
-            Main.uiShart.QuitBtn(null);
+            Main.uiStart.QuitBtn(null);
             Main.UItype = EUIType.UIStart;
             CUIManage.Instance.pointerCanvas.sortingOrder = 2;
         }

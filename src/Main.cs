@@ -628,9 +628,9 @@ public class Main : MonoBehaviour
     static public InputManage inputManage { get { return m_inputManage; } }
     static public void SetData(InputManage data) { m_inputManage = data; }
     /// 游戏开始
-    static private CUIStart uishart;
-    static public CUIStart uiShart { get { return uishart; } }
-    static public void SetData(CUIStart data) { uishart = data; }
+    static private CUIStart m_uiStart;
+    static public CUIStart uiStart { get { return m_uiStart; } }
+    static public void SetData(CUIStart data) { m_uiStart = data; }
     /// 商城界面
     static private CUIMall m_uiMall;
     static public CUIMall uiMall { get { return m_uiMall; } }
