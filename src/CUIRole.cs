@@ -58,7 +58,7 @@ public class CUIRole : MainUI
         listBtn1.Add(life.transform);
 
         Button speed = transform.Find("speed").GetComponent<Button>();
-        speed.onClick.AddListener(delegate () { SeppdBtn(speed.gameObject); });
+        speed.onClick.AddListener(delegate () { SpeedBtn(speed.gameObject); });
         listBtn1.Add(speed.transform);
 
         Button turn = transform.Find("turn").GetComponent<Button>();
@@ -249,7 +249,7 @@ public class CUIRole : MainUI
     /// The sound and prompt play before gold is deducted here. The state change that follows is the
     /// same as in LifeBtn.
     /// </summary>
-    private void SeppdBtn(GameObject obj)
+    private void SpeedBtn(GameObject obj)
     {
         EAttribute type = EAttribute.ESpeed;
         if (Hero.Instance.curPlandCurLv.IsBeyondLimit(type))
@@ -542,7 +542,7 @@ public class CUIRole : MainUI
                 LifeBtn(null);
                 break;
             case 1:
-                SeppdBtn(null);
+                SpeedBtn(null);
                 break;
             case 2:
                 Turn(null);
