@@ -16,7 +16,7 @@ public class CUIGame: MainUI
     Animator[] announcementAnList = new Animator[2];
     Text[] announcementList = new Text[2];
      int announcementNum;
-     bool announcementShowShow = true;
+     bool announcementShow = true;
 
     /// <summary>
     /// 公告的列表
@@ -67,7 +67,7 @@ public class CUIGame: MainUI
     ArtWordManager destroyNum;
     ArtWordManager hit;
     ArtWordManager ranking;
-    ArtWordManager gole;
+    ArtWordManager gold;
 
     List<GameObject> settlementList = new List<GameObject>();
 
@@ -84,7 +84,7 @@ public class CUIGame: MainUI
         // calls, because those write into the references the Find* calls fill.
         Main.SetData(this);
         FindObj();
-        FindSettement();
+        FindSettlement();
         FindStopObj();
         isTime = true;
         LoadRanking();
@@ -305,14 +305,14 @@ public class CUIGame: MainUI
         if (!informationList.Count.Equals(0))
         {
 
-            if (announcementShowShow)
+            if (announcementShow)
             {
                 announcementList[announcementNum].text = informationList[0];
                 announcementAnList[announcementNum].Play("announcement");
 
                 // The first frame only arms the timer. The countdown starts on the next call.
                 announcementTime = 2.5f;
-                announcementShowShow = false;
+                announcementShow = false;
             }
             else
             {
@@ -321,7 +321,7 @@ public class CUIGame: MainUI
                 {
                     announcementList[announcementNum].text = string.Empty;
                     informationList.RemoveAt(0);
-                    announcementShowShow = true;
+                    announcementShow = true;
 
                     // The next message uses the other text and animator slot (0, 1, 0, ...), so
                     // its animation starts on a label that was not just playing.
@@ -608,7 +608,7 @@ public class CUIGame: MainUI
         return data;
     }
 
-    public void DowOrOpenHand(int oid, bool b)
+    public void DownOrOpenHang(int oid, bool b)
     {
         HangData data;
         // An oid with no bar is ignored, here and in the two methods below.
@@ -819,14 +819,14 @@ public class CUIGame: MainUI
         }
     }
 
-    void FindSettement()
+    void FindSettlement()
     {
         SettlementParent = transform.Find("settlementParent").gameObject;
         score = SettlementParent.transform.Find("score").GetComponent<ArtWordManager>();
         destroyNum = SettlementParent.transform.Find("combo").GetComponent<ArtWordManager>();
         hit = SettlementParent.transform.Find("hit").GetComponent<ArtWordManager>();
         ranking = SettlementParent.transform.Find("ranking").GetComponent<ArtWordManager>();
-        gole = SettlementParent.transform.Find("gold").GetComponent<ArtWordManager>();
+        gold = SettlementParent.transform.Find("gold").GetComponent<ArtWordManager>();
         Button returnBtn = SettlementParent.transform.Find("returnBtn").GetComponent<Button>();
         returnBtn.onClick.AddListener(delegate
         {
@@ -937,7 +937,7 @@ public class CUIGame: MainUI
         num += kd.totalKillNum*4;
         num += kd.maxComboNum*4;
 
-        gole.SetZi(num.ToString());
+        gold.SetZi(num.ToString());
         // Gold is added on every call, so each settlement refresh grants the reward again.
         Hero.Instance.currency.AddCurrency(ECurrency.EGold, num);
     }

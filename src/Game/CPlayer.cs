@@ -319,7 +319,7 @@ public class CPlayer : MonoBehaviour
         Main.uiGame.RefreshCombo();
         m_life--;
         Main.uiGame.RefreshLife(m_oid, m_life);
-        Main.uiGame.DowOrOpenHand(m_oid, false);
+        Main.uiGame.DownOrOpenHang(m_oid, false);
         if (playerType == 1)
         {
             Main.audioControl.StopSound(AudioType.EAlarm);
@@ -343,7 +343,7 @@ public class CPlayer : MonoBehaviour
         m_body.SetActive(true);
         m_curHp = m_maxHp;
         transform.position = Main.scenarioManage.GetRandomPos();
-        Main.uiGame.DowOrOpenHand(m_oid, true);
+        Main.uiGame.DownOrOpenHang(m_oid, true);
         Main.uiGame.SetHpBarShow(m_oid);
     }
 
