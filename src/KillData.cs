@@ -31,7 +31,7 @@ public class KillData
     /// </summary>
     public void EndCombo(int killerOid)
     {
-        EndKIll(killerOid);
+        EndKill(killerOid);
         if (comboNum > maxComboNum)
         {
             maxComboNum = comboNum;
@@ -50,7 +50,7 @@ public class KillData
 
     public void KillPrompt()
     {
-        string evevtStr = string.Empty;
+        string eventStr = string.Empty;
         CPlayer player = Main.scenarioManage.GetPlayerData(oid);
         CPlayer killTagPlayer = Main.scenarioManage.GetPlayerData(curKillOid);
         
@@ -75,27 +75,27 @@ public class KillData
         switch (comboNum)
         {
             case 3:
-                evevtStr = name + "<color=white>正在大杀特杀</color>";
+                eventStr = name + "<color=white>正在大杀特杀</color>";
                 Main.audioControl.PlaySound(AudioType.EDeathSound, Sound.E3K);
 
                 break;
             case 4:
-                evevtStr = name + "<color=green>正在主宰比赛</color>";
+                eventStr = name + "<color=green>正在主宰比赛</color>";
                 Main.audioControl.PlaySound(AudioType.EDeathSound, Sound.E4K);
 
                 break;
             case 5:
-                evevtStr = name + "<color=purple>正在暴走</color>";
+                eventStr = name + "<color=purple>正在暴走</color>";
                 Main.audioControl.PlaySound(AudioType.EDeathSound, Sound.E5K);
 
                 break;
             case 6:
-                evevtStr = name + "<color=purple>正在无人能挡</color>";
+                eventStr = name + "<color=purple>正在无人能挡</color>";
                 Main.audioControl.PlaySound(AudioType.EDeathSound, Sound.E6K);
 
                 break;
             case 7:
-                evevtStr = name + "<color=red>正在接近神啦</color>";
+                eventStr = name + "<color=red>正在接近神啦</color>";
                 Main.audioControl.PlaySound(AudioType.EDeathSound, Sound.E7K);
 
                 break;
@@ -103,15 +103,15 @@ public class KillData
         // From 8 kills on, the message no longer changes and the 7-kill sound is replayed.
         if (comboNum >= 8)
         {
-            evevtStr = "<color=blue>" + player.m_name + "</color>" + "<color=#ffd700ff>正在超越神啦</color>";
+            eventStr = "<color=blue>" + player.m_name + "</color>" + "<color=#ffd700ff>正在超越神啦</color>";
             Main.audioControl.PlaySound(AudioType.EDeathSound, Sound.E7K);
         }      
-        Main.uiGame.AddAnnouncement(evevtStr);
+        Main.uiGame.AddAnnouncement(eventStr);
     }
     /// <summary>
     /// A streak-ended message is only shown for streaks of 3 or more.
     /// </summary>
-    public void EndKIll(int killerOid)
+    public void EndKill(int killerOid)
     {
         //连杀终结广播
         if (comboNum >= 3)
