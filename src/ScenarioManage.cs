@@ -469,10 +469,10 @@ public class ScenarioManage : MonoBehaviour {
 
     public Vector3 GetRotationAngle(Transform tran, Transform targetTran)
     {
-        // 57.29578 converts radians to degrees. Atan only spans -90 to 90, so the sign of dx adds
+        // Mathf.Rad2Deg turns radians into degrees. Atan only spans -90 to 90, so the sign of dx adds
         // or subtracts 90 to cover the full circle. The result turns the up axis toward
         // targetTran: a target straight right gives -90, and one straight above gives 0.
-        float tranAngleZ = 57.29578f * Mathf.Atan((tran.position.y - targetTran.position.y) / (tran.position.x - targetTran.position.x));
+        float tranAngleZ = Mathf.Rad2Deg * Mathf.Atan((tran.position.y - targetTran.position.y) / (tran.position.x - targetTran.position.x));
         if ((tran.position.x - targetTran.position.x) < 0)
         {
             tranAngleZ = tranAngleZ - 90;
