@@ -46,7 +46,7 @@ public class CUIManage
         if(m_UILib.ContainsKey((int)key))
         {
             //界面存在则直接显示
-            MainUI  temp = m_UILib[(int)key]as MainUI;
+            MainUI  temp = m_UILib[(int)key];
             temp.OpenUI(key);
             temp.OpenPerform();
             return temp.gameObject;
@@ -61,7 +61,7 @@ public class CUIManage
             return null;
         }
 
-        GameObject obj = (GameObject)GameObject.Instantiate(res, Vector3.zero, Quaternion.identity);
+        GameObject obj = GameObject.Instantiate(res, Vector3.zero, Quaternion.identity);
         obj.name = res.name;
 
         m_Canvas = GetCanvas();
@@ -108,7 +108,7 @@ public class CUIManage
                 Debug.LogError("没有找到当前资源路径UI预制体UI/Canvas");
                 return null;
             }
-            m_Canvas = (GameObject)GameObject.Instantiate(m_pCanvasRes, Vector3.zero, Quaternion.identity);
+            m_Canvas = GameObject.Instantiate(m_pCanvasRes, Vector3.zero, Quaternion.identity);
             m_Canvas.name = m_pCanvasRes.name;
             GameObject.DontDestroyOnLoad(m_Canvas);
         }
@@ -166,9 +166,7 @@ public class CUIManage
     /// </summary>
     public string GetNewName()
     {
-        string str = string.Empty;
-        str = ReadData.Instance.GetNotUseName();
-        return str;
+        return ReadData.Instance.GetNotUseName();
     }
 
     /// <summary>
@@ -188,7 +186,7 @@ public class CUIManage
                 return null;
             }
 
-             pSprite = (Sprite)GameObject.Instantiate(res, Vector3.zero, Quaternion.identity);
+             pSprite = GameObject.Instantiate(res, Vector3.zero, Quaternion.identity);
             pSprite.name = res.name;
             GameObject.DontDestroyOnLoad(pSprite);
             dicPic.Add(path, pSprite);
