@@ -141,8 +141,7 @@ public class ScenarioManage : MonoBehaviour {
         int oid = GetNewOID(id);
         PlandCurLv planeData = new PlandCurLv();        
         planeData.data = ReadData.Instance.GetPosPlaneData(id);
-        string name = string.Empty;
-        name = CUIManage.Instance.GetNewName();       
+        string name = CUIManage.Instance.GetNewName();       
         // Type 1 binds the camera, input pivot and target marker to this plane and swaps in the
         // hero's own level data and name.
         if (type.Equals(1))//玩家自己的飞机
@@ -200,17 +199,14 @@ public class ScenarioManage : MonoBehaviour {
         privateExpCount = exp / 2;
         //U7=公共拾取的经验值
         publicExpCount = exp / 2;
-        int i = 0;
         // Each call spawns orbs and reduces the pool. The loop ends once the pool is 0 or below.
         while (privateExpCount > 0)
         {
             PrivateExpCount(V3Pos,target);
-            i++;
         }
         while (publicExpCount > 0)
         {
             PublicExpCount(V3Pos);
-            i++;
         }
     }
 
@@ -220,7 +216,6 @@ public class ScenarioManage : MonoBehaviour {
         // rand 1, 2 and 3 map to chunks of 20, 15 and 10, and also pick the prefab jingyan1 to
         // jingyan3.
         int rand = Random.Range(1, 4);
-        int max = 0;
         int value = 0;
         switch (rand)
         {
@@ -234,7 +229,6 @@ public class ScenarioManage : MonoBehaviour {
                 value = 10;
                 break;
         }
-        max = privateExpCount / value;
         if (privateExpCount == 20)
         {
             LoadDropExpData(3, target, posTrant);
@@ -261,7 +255,6 @@ public class ScenarioManage : MonoBehaviour {
     private void PublicExpCount(Vector3 posTrant)
     {
         int rand = Random.Range(1, 4);
-        int max = 0;
         int value = 0;
         switch (rand)
         {
@@ -275,7 +268,6 @@ public class ScenarioManage : MonoBehaviour {
                 value = 10;
                 break;
         }
-        max = publicExpCount / value;
         if (publicExpCount == 20)
         {
             LoadDropExpData(3, null, posTrant);
@@ -322,8 +314,7 @@ public class ScenarioManage : MonoBehaviour {
             cDrop.Init(DropProps.Missle, 15f, 0);
             // Registration happens only if the id is free. Because dropCount only grows, the slot
             // is normally free.
-            CDropProps cDrop2 = GetDroprops(dropCount);
-            if (null == cDrop2)
+            if (null == GetDroprops(dropCount))
             {
                 mapDroprops.Add(dropCount, cDrop);
                 dropCount++;
@@ -339,8 +330,7 @@ public class ScenarioManage : MonoBehaviour {
             GameObject exp = CUIManage.Instance.GetPreset("drop/scatteringMissile");
             CDropProps cDrop = exp.GetComponent<CDropProps>();
             cDrop.Init(DropProps.ScatteringMissile, 15f, 0);
-            CDropProps cDrop2 = GetDroprops(dropCount);
-            if (null == cDrop2)
+            if (null == GetDroprops(dropCount))
             {
                 mapDroprops.Add(dropCount, cDrop);
                 dropCount++;
@@ -356,8 +346,7 @@ public class ScenarioManage : MonoBehaviour {
             GameObject exp = CUIManage.Instance.GetPreset("drop/ray");
             CDropProps cDrop = exp.GetComponent<CDropProps>();
             cDrop.Init(DropProps.RayBall, 15f, 0);
-            CDropProps cDrop2 = GetDroprops(dropCount);
-            if (null == cDrop2)
+            if (null == GetDroprops(dropCount))
             {
                 mapDroprops.Add(dropCount, cDrop);
                 dropCount++;
@@ -373,8 +362,7 @@ public class ScenarioManage : MonoBehaviour {
             GameObject exp = CUIManage.Instance.GetPreset("drop/expPackage");
             CDropProps cDrop = exp.GetComponent<CDropProps>();
             cDrop.Init(DropProps.EXPPackage, 15f, 0);
-            CDropProps cDrop2 = GetDroprops(dropCount);
-            if (null == cDrop2)
+            if (null == GetDroprops(dropCount))
             {
                 mapDroprops.Add(dropCount, cDrop);
                 dropCount++;
@@ -391,8 +379,7 @@ public class ScenarioManage : MonoBehaviour {
             GameObject exp = CUIManage.Instance.GetPreset("drop/hpPackage");
             CDropProps cDrop = exp.GetComponent<CDropProps>();
             cDrop.Init(DropProps.HPPackage, 15f, 0);
-            CDropProps cDrop2 = GetDroprops(dropCount);
-            if (null == cDrop2)
+            if (null == GetDroprops(dropCount))
             {
                 mapDroprops.Add(dropCount, cDrop);
                 dropCount++;
@@ -408,8 +395,7 @@ public class ScenarioManage : MonoBehaviour {
             GameObject exp = CUIManage.Instance.GetPreset("drop/shield");
             CDropProps cDrop = exp.GetComponent<CDropProps>();
             cDrop.Init(DropProps.Shield, 15f, 0);
-            CDropProps cDrop2 = GetDroprops(dropCount);
-            if (null == cDrop2)
+            if (null == GetDroprops(dropCount))
             {
                 mapDroprops.Add(dropCount, cDrop);
                 dropCount++;
@@ -425,8 +411,7 @@ public class ScenarioManage : MonoBehaviour {
             GameObject exp = CUIManage.Instance.GetPreset("drop/magnet");
             CDropProps cDrop = exp.GetComponent<CDropProps>();
             cDrop.Init(DropProps.Magnet, 15f, 0);
-            CDropProps cDrop2 = GetDroprops(dropCount);
-            if (null == cDrop2)
+            if (null == GetDroprops(dropCount))
             {
                 mapDroprops.Add(dropCount, cDrop);
                 dropCount++;
@@ -459,12 +444,10 @@ public class ScenarioManage : MonoBehaviour {
 
     public Vector3 GetRandomPos(float z = 0)
     {
-        Vector3 pos;
         // Keeps a 40-unit margin inside the x1 and y1 bounds; z stays as passed.
         float x = Random.Range(-CUIManage.Instance.x1 + 40, CUIManage.Instance.x1 - 40);
         float y = Random.Range(CUIManage.Instance.y1 -40, -CUIManage.Instance.y1 +40);
-        pos = new Vector3(x, y, z);
-        return pos;
+        return new Vector3(x, y, z);
     }
 
     public Vector3 GetRotationAngle(Transform tran, Transform targetTran)
@@ -481,7 +464,6 @@ public class ScenarioManage : MonoBehaviour {
         {
             tranAngleZ = tranAngleZ + 90;
         }
-        Vector3 pos = new Vector3(0, 0, tranAngleZ);
-        return pos;
+        return new Vector3(0, 0, tranAngleZ);
     }
 }
