@@ -309,8 +309,8 @@ public class ScenarioManage : MonoBehaviour {
     {
         for (int i = 0; i < 5; i++)
         {
-            GameObject exp = CUIManage.Instance.GetPreset("drop/missle");
-            CDropProps cDrop = exp.GetComponent<CDropProps>();
+            GameObject prop = CUIManage.Instance.GetPreset("drop/missle");
+            CDropProps cDrop = prop.GetComponent<CDropProps>();
             cDrop.Init(DropProps.Missle, 15f, 0);
             // Registration happens only if the id is free. Because dropCount only grows, the slot
             // is normally free.
@@ -318,7 +318,7 @@ public class ScenarioManage : MonoBehaviour {
             {
                 mapDroprops.Add(dropCount, cDrop);
                 dropCount++;
-                exp.transform.parent = CUIManage.Instance.drop;
+                prop.transform.parent = CUIManage.Instance.drop;
             }
         }
     }
@@ -327,14 +327,14 @@ public class ScenarioManage : MonoBehaviour {
     {
         for (int i = 0; i < 5; i++)
         {
-            GameObject exp = CUIManage.Instance.GetPreset("drop/scatteringMissile");
-            CDropProps cDrop = exp.GetComponent<CDropProps>();
+            GameObject prop = CUIManage.Instance.GetPreset("drop/scatteringMissile");
+            CDropProps cDrop = prop.GetComponent<CDropProps>();
             cDrop.Init(DropProps.ScatteringMissile, 15f, 0);
             if (null == GetDroprops(dropCount))
             {
                 mapDroprops.Add(dropCount, cDrop);
                 dropCount++;
-                exp.transform.parent = CUIManage.Instance.drop;
+                prop.transform.parent = CUIManage.Instance.drop;
             }
         }
     }
@@ -343,14 +343,14 @@ public class ScenarioManage : MonoBehaviour {
     {
         for (int i = 0; i < 5; i++)
         {
-            GameObject exp = CUIManage.Instance.GetPreset("drop/ray");
-            CDropProps cDrop = exp.GetComponent<CDropProps>();
+            GameObject prop = CUIManage.Instance.GetPreset("drop/ray");
+            CDropProps cDrop = prop.GetComponent<CDropProps>();
             cDrop.Init(DropProps.RayBall, 15f, 0);
             if (null == GetDroprops(dropCount))
             {
                 mapDroprops.Add(dropCount, cDrop);
                 dropCount++;
-                exp.transform.parent = CUIManage.Instance.drop;
+                prop.transform.parent = CUIManage.Instance.drop;
             }
         }
     }
@@ -359,14 +359,14 @@ public class ScenarioManage : MonoBehaviour {
     {
         for (int i = 0; i < 10; i++)
         {
-            GameObject exp = CUIManage.Instance.GetPreset("drop/expPackage");
-            CDropProps cDrop = exp.GetComponent<CDropProps>();
+            GameObject prop = CUIManage.Instance.GetPreset("drop/expPackage");
+            CDropProps cDrop = prop.GetComponent<CDropProps>();
             cDrop.Init(DropProps.EXPPackage, 15f, 0);
             if (null == GetDroprops(dropCount))
             {
                 mapDroprops.Add(dropCount, cDrop);
                 dropCount++;
-                exp.transform.parent = CUIManage.Instance.drop;
+                prop.transform.parent = CUIManage.Instance.drop;
             }
         }
     }
@@ -376,14 +376,14 @@ public class ScenarioManage : MonoBehaviour {
     {
         for (int i = 0; i < 13; i++)
         {
-            GameObject exp = CUIManage.Instance.GetPreset("drop/hpPackage");
-            CDropProps cDrop = exp.GetComponent<CDropProps>();
+            GameObject prop = CUIManage.Instance.GetPreset("drop/hpPackage");
+            CDropProps cDrop = prop.GetComponent<CDropProps>();
             cDrop.Init(DropProps.HPPackage, 15f, 0);
             if (null == GetDroprops(dropCount))
             {
                 mapDroprops.Add(dropCount, cDrop);
                 dropCount++;
-                exp.transform.parent = CUIManage.Instance.drop;
+                prop.transform.parent = CUIManage.Instance.drop;
             }
         }
     }
@@ -392,14 +392,14 @@ public class ScenarioManage : MonoBehaviour {
     {
         for (int i = 0; i < 5; i++)
         {
-            GameObject exp = CUIManage.Instance.GetPreset("drop/shield");
-            CDropProps cDrop = exp.GetComponent<CDropProps>();
+            GameObject prop = CUIManage.Instance.GetPreset("drop/shield");
+            CDropProps cDrop = prop.GetComponent<CDropProps>();
             cDrop.Init(DropProps.Shield, 15f, 0);
             if (null == GetDroprops(dropCount))
             {
                 mapDroprops.Add(dropCount, cDrop);
                 dropCount++;
-                exp.transform.parent = CUIManage.Instance.drop;
+                prop.transform.parent = CUIManage.Instance.drop;
             }
         }
     }
@@ -408,14 +408,14 @@ public class ScenarioManage : MonoBehaviour {
     {
         for (int i = 0; i < 6; i++)
         {
-            GameObject exp = CUIManage.Instance.GetPreset("drop/magnet");
-            CDropProps cDrop = exp.GetComponent<CDropProps>();
+            GameObject prop = CUIManage.Instance.GetPreset("drop/magnet");
+            CDropProps cDrop = prop.GetComponent<CDropProps>();
             cDrop.Init(DropProps.Magnet, 15f, 0);
             if (null == GetDroprops(dropCount))
             {
                 mapDroprops.Add(dropCount, cDrop);
                 dropCount++;
-                exp.transform.parent = CUIManage.Instance.drop;
+                prop.transform.parent = CUIManage.Instance.drop;
             }
         }
     }
@@ -427,9 +427,9 @@ public class ScenarioManage : MonoBehaviour {
         {
             for (int i = 0; i < 5; i++)
             {
-                GameObject exp = CUIManage.Instance.GetPreset("effect/Xuanwo");
-                CWhirlpool whirl = exp.GetComponent<CWhirlpool>();
-                dicWhirlpool.Add(i + 1, exp);
+                GameObject whirlpool = CUIManage.Instance.GetPreset("effect/Xuanwo");
+                CWhirlpool whirl = whirlpool.GetComponent<CWhirlpool>();
+                dicWhirlpool.Add(i + 1, whirlpool);
                 whirl.Init();
             }
         }
