@@ -228,26 +228,24 @@ public class Hero {
     public PlandCurLv GetPlandCurLvData(int id) {
         // TryGetValue leaves this null when the id is not owned, so callers get null rather than
         // an exception.
-        PlandCurLv what;
-        if (havePlane.TryGetValue(id, out what))
-            return what;
-        return what;
+        PlandCurLv data;
+        if (havePlane.TryGetValue(id, out data))
+            return data;
+        return data;
     }
 
     /// <summary>
     /// 获取飞机数据POS
     /// </summary>
     public PlandCurLv GetPosPlandCurLvData(int pos) {
-        PlandCurLv what=null;
         foreach (var value in havePlane)
         {
             if (value.Value.pos==pos)
             {
-                what = value.Value;
-                return what;
+                return value.Value;
             }
         }
-        return what;
+        return null;
     }
 
     /// <summary>
@@ -262,21 +260,21 @@ public class Hero {
     /// </summary>
     public int GetPlane(int type)
     {
-        int  what = 1;
+        int  pos = 1;
         int myPlanePos = curPlandCurLv.pos;
         if (HavePlaneCount.Equals(1))
         {
-            return what;
+            return pos;
         }
         if (type.Equals(1))
         {
             if (myPlanePos.Equals(1))
             {
-                what = HavePlaneCount;
+                pos = HavePlaneCount;
             }
             if (myPlanePos > 1)
             {
-                what = myPlanePos-1;
+                pos = myPlanePos-1;
             }
          
         }
@@ -284,14 +282,14 @@ public class Hero {
         {
             if (myPlanePos.Equals(HavePlaneCount))
             {
-                what = 1;
+                pos = 1;
             }
             if (myPlanePos < HavePlaneCount)
             {
-                what = myPlanePos+1;
+                pos = myPlanePos+1;
             }
         }
-        return what;
+        return pos;
     }
 }
 
@@ -476,29 +474,22 @@ public class PlandCurLv {
     /// the rest. A base life of 100 at level 3 gives 130.
     /// </summary>
     public int GetAttribute(EAttribute type) {
-        int what=0;
         switch (type)
         {
                 case EAttribute.ELife:
-                what = data.life+10*lifeLv;
-                return what;
+                return data.life+10*lifeLv;
                 case EAttribute.ESpeed:
-                what = data.speed+2*speedLv;
-                return what;
+                return data.speed+2*speedLv;
                 case EAttribute.ETurn:
-                what = data.turn+1*turnLv;
-                return what;
+                return data.turn+1*turnLv;
                 case EAttribute.EBulletAttack:
-                what = data.bulletAttack+2*bulletAttackLv;
-                return what;
+                return data.bulletAttack+2*bulletAttackLv;
                 case EAttribute.EMissileAttack:
-                what = data.missileAttack+2*missileAttackLv;
-                return what;
+                return data.missileAttack+2*missileAttackLv;
                 case EAttribute.EMissileSpeed:
-                what = data.missileSpeed+2*missileSpeedLv;
-                return what;
+                return data.missileSpeed+2*missileSpeedLv;
             default:
-                return what;
+                return 0;
         }
     }
 
@@ -507,29 +498,22 @@ public class PlandCurLv {
     /// step with GetAttribute.
     /// </summary>
     public int GetNextAttribute(EAttribute type) {
-        int what=0;
         switch (type)
         {
             case EAttribute.ELife:
-                what = data.life + 10 * (lifeLv + 1);
-                return what;
+                return data.life + 10 * (lifeLv + 1);
             case EAttribute.ESpeed:
-                what = data.speed + 2*(speedLv + 1);
-                return what;
+                return data.speed + 2*(speedLv + 1);
             case EAttribute.ETurn:
-                what = data.turn + 1 * (turnLv + 1);
-                return what;
+                return data.turn + 1 * (turnLv + 1);
             case EAttribute.EBulletAttack:
-                what = data.bulletAttack + 2 * (bulletAttackLv + 1);
-                return what;
+                return data.bulletAttack + 2 * (bulletAttackLv + 1);
             case EAttribute.EMissileAttack:
-                what = data.missileAttack + 2 * (missileAttackLv + 1);
-                return what;
+                return data.missileAttack + 2 * (missileAttackLv + 1);
             case EAttribute.EMissileSpeed:
-                what = data.missileSpeed + 2 * (missileSpeedLv + 1);
-                return what;
+                return data.missileSpeed + 2 * (missileSpeedLv + 1);
             default:
-                return what;
+                return 0;
         }
     }
     /// <summary>
@@ -537,29 +521,22 @@ public class PlandCurLv {
     /// With gold1 100, gold2 50 and level 3 it costs 250. An unknown attribute costs 0.
     /// </summary>
     public int GetUpAttributeLv(EAttribute type) {
-        int what=0;
         switch (type)
         {
             case EAttribute.ELife:
-                what = data.gold1 + GetAttributeLv(type)* data.gold2;
-                return what;
+                return data.gold1 + GetAttributeLv(type)* data.gold2;
             case EAttribute.ESpeed:
-                what = data.gold1 + GetAttributeLv(type) * data.gold2;
-                return what;
+                return data.gold1 + GetAttributeLv(type) * data.gold2;
             case EAttribute.ETurn:
-                what = data.gold1 + GetAttributeLv(type) * data.gold2;
-                return what;
+                return data.gold1 + GetAttributeLv(type) * data.gold2;
             case EAttribute.EBulletAttack:
-                what = data.gold1 + GetAttributeLv(type) * data.gold2;
-                return what;
+                return data.gold1 + GetAttributeLv(type) * data.gold2;
             case EAttribute.EMissileAttack:
-                what = data.gold1 + GetAttributeLv(type) * data.gold2;
-                return what;
+                return data.gold1 + GetAttributeLv(type) * data.gold2;
             case EAttribute.EMissileSpeed:
-                what = data.gold1 + GetAttributeLv(type) * data.gold2;
-                return what;
+                return data.gold1 + GetAttributeLv(type) * data.gold2;
             default:
-                return what;
+                return 0;
         }
     }
 
@@ -567,8 +544,7 @@ public class PlandCurLv {
     /// Level 20 is the cap. This returns true at 20 or above and false below.
     /// </summary>
     public bool IsBeyondLimit(EAttribute type) {
-        int Attribute = GetAttributeLv(type);
-        if (Attribute<20)
+        if (GetAttributeLv(type)<20)
         {
             return false;
         }
