@@ -284,15 +284,13 @@ public class CUIGame: MainUI
 
     public void AddAnnouncement(string str1, string str2)
     {
-        string str3 = str1 + str2;
-        informationList.Add(str3);
+        informationList.Add(str1 + str2);
     }
 
     public void AddAnnouncement(string str1, string str2, string str3)
     {
         // The third argument goes between the first two: ("A", "C", "B") gives "ABC".
-        string str4 = str1 + str3 + str2;
-        informationList.Add(str4);
+        informationList.Add(str1 + str3 + str2);
     }
 
     /// <summary>
@@ -465,9 +463,9 @@ public class CUIGame: MainUI
     {
         if (Main.mainPlayer == null) { return; }
         if (Main.mainPlayer.skillManage == null) { return; }
-        int nu = Main.mainPlayer.skillManage.GetProps();
+        int num = Main.mainPlayer.skillManage.GetProps();
         // A two-digit count is shifted 15 units left (908 instead of 923).
-        if (nu >=10)
+        if (num >=10)
         {
             missleCount.transform.localPosition = new Vector3(908, -487, 0);
         }
@@ -475,7 +473,7 @@ public class CUIGame: MainUI
         {
             missleCount.transform.localPosition = new Vector3(923, -487, 0);
         }
-        missleCount.SetZi(nu.ToString());
+        missleCount.SetZi(num.ToString());
 
         if (!Main.mainPlayer.skillManage.IsGrowthMissileShow()) 
         {
@@ -550,8 +548,7 @@ public class CUIGame: MainUI
             int maxExp = Main.mainPlayer.statAttribute.GetMaxExp();
             int curExp = Main.mainPlayer.statAttribute.GetCurExp();
             // Float division, so a maxExp of 0 yields infinity or NaN instead of throwing.
-            float str = (float)curExp / (float)maxExp;
-            exp.fillAmount = str;
+            exp.fillAmount = (float)curExp / maxExp;
 
         }
     }
@@ -563,8 +560,7 @@ public class CUIGame: MainUI
     {
         if (Main.mainPlayer != null)
         {
-            int lvStr = Main.mainPlayer.statAttribute.GetLv();
-            lv.SetZi(lvStr.ToString());
+            lv.SetZi(Main.mainPlayer.statAttribute.GetLv().ToString());
         }
     }
 
