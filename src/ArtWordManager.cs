@@ -16,7 +16,7 @@ public class ArtWordManager : MonoBehaviour
         text = numText;
 
         //Destroy child
-        destroy_();
+        DestroyChildren();
 
         for (int i = 0, length = numText.Length; i < length; i++)
         {
@@ -35,12 +35,12 @@ public class ArtWordManager : MonoBehaviour
     /// Same as the one-argument overload, then appends the pic sprite as a last child after the
     /// digits. The second argument is never read.
     /// </summary>
-    public void SetZi(string numText,string qwe)
+    public void SetZi(string numText,string suffix)
     {
         text = numText;
 
         //Destroy child
-        destroy_();
+        DestroyChildren();
 
         for (int i = 0, length = numText.Length; i < length; i++)
         {
@@ -61,7 +61,7 @@ public class ArtWordManager : MonoBehaviour
         image1.rectTransform.sizeDelta = new Vector2(100, 100);
     }
 
-    void destroy_()
+    void DestroyChildren()
     {
         // Walks children from the last index down; Destroy is deferred to the end of the frame, so
         // childCount still counts the old digits right after this call.
