@@ -6,12 +6,12 @@ public class CUIManage
 {
     public Transform pointer;
     public Canvas pointerCanvas;
-    public Transform skillPrant;
+    public Transform skillParent;
     public Transform skillEffect;
 
     public Transform drop;
     private GameObject m_Canvas;
-    private Canvas m_CavasData;
+    private Canvas m_CanvasData;
     private GameObject m_pCanvasRes = null;
 
     //血条偏离量
@@ -112,7 +112,7 @@ public class CUIManage
             m_Canvas.name = m_pCanvasRes.name;
             GameObject.DontDestroyOnLoad(m_Canvas);
         }
-        m_CavasData = m_Canvas.GetComponent<Canvas>();
+        m_CanvasData = m_Canvas.GetComponent<Canvas>();
         return m_Canvas;
     }
 

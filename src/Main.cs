@@ -693,7 +693,7 @@ public class Main : MonoBehaviour
         {
             myApi.ShowBanner();
         }
-        CUIManage.Instance.skillPrant = GameObject.Find("skill").transform;
+        CUIManage.Instance.skillParent = GameObject.Find("skill").transform;
         CUIManage.Instance.skillEffect = GameObject.Find("effect").transform;
         CUIManage.Instance.drop = GameObject.Find("drop").transform;
         CUIManage.Instance.LoadOrOpenUI(EUIType.UIStart);

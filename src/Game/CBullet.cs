@@ -20,7 +20,7 @@ public class CBullet : MonoBehaviour
     public static void Send(CPlayer owner, AttackType type, CPlayer target, float angle)
     {
         GameObject obj = CUIManage.Instance.GetPreset("skill/" + type.ToString());
-        obj.transform.parent = CUIManage.Instance.skillPrant;
+        obj.transform.parent = CUIManage.Instance.skillParent;
         obj.transform.position = owner.transform.position;
         obj.transform.eulerAngles = new Vector3(0, 0, angle);
         CBullet b = obj.GetComponent<CBullet>();
