@@ -21,10 +21,9 @@ public class AudioControl : MonoBehaviour
             return;
         }
         var audio = GetAudioSource(type);
-        bool isPlay = audio.isPlaying;
         // A source that started less than 0.05 seconds ago keeps its clip, so two requests in the
         // same moment do not cut each other off.
-        if (isPlay == true && audio.time < 0.05f)
+        if (audio.isPlaying && audio.time < 0.05f)
         {
             return;
         }
@@ -43,8 +42,7 @@ public class AudioControl : MonoBehaviour
             return;
         }
         var audio = GetAudioSource(type);
-        bool isPlay = audio.isPlaying;
-        if (isPlay == true && audio.time < 0.05f)
+        if (audio.isPlaying && audio.time < 0.05f)
         {
             return;
         }
