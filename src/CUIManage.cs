@@ -72,13 +72,13 @@ public class CUIManage
         }
         obj.transform.SetParent(m_Canvas.transform);
         obj.transform.localPosition = Vector3.zero;
-        obj.transform.localScale = new Vector3(1, 1, 1);
+        obj.transform.localScale = Vector3.one;
 
         RectTransform rt = obj.GetComponent<RectTransform>();
-        rt.localPosition = new Vector3(0, 0, 0);
+        rt.localPosition = Vector3.zero;
         // sizeDelta of zero lets the anchors alone decide the size, so a stretched screen fills
         // the canvas.
-        rt.sizeDelta = new Vector2(0, 0);
+        rt.sizeDelta = Vector2.zero;
 
   
         // Screens outlive scene loads, matching the cache in m_UILib that would otherwise hold
