@@ -211,7 +211,7 @@ public class ScenarioManage : MonoBehaviour {
     }
 
     //私有经验掉落
-    private void PrivateExpCount(Vector3 posTrant, CPlayer target)
+    private void PrivateExpCount(Vector3 pos, CPlayer target)
     {
         // rand 1, 2 and 3 map to chunks of 20, 15 and 10, and also pick the prefab jingyan1 to
         // jingyan3.
@@ -231,14 +231,14 @@ public class ScenarioManage : MonoBehaviour {
         }
         if (privateExpCount == 20)
         {
-            LoadDropExpData(3, target, posTrant);
-            LoadDropExpData(3, target, posTrant);
+            LoadDropExpData(3, target, pos);
+            LoadDropExpData(3, target, pos);
             privateExpCount = 0;
             return;
         }
         if (privateExpCount == 15)
         {
-            LoadDropExpData(2, target, posTrant);
+            LoadDropExpData(2, target, pos);
             privateExpCount = 0;
             return;
         }
@@ -249,10 +249,10 @@ public class ScenarioManage : MonoBehaviour {
             return;
         }
         privateExpCount = privateExpCount - value;
-        LoadDropExpData(rand, target, posTrant);
+        LoadDropExpData(rand, target, pos);
     }
     //公共经验掉落
-    private void PublicExpCount(Vector3 posTrant)
+    private void PublicExpCount(Vector3 pos)
     {
         int rand = Random.Range(1, 4);
         int value = 0;
@@ -270,15 +270,15 @@ public class ScenarioManage : MonoBehaviour {
         }
         if (publicExpCount == 20)
         {
-            LoadDropExpData(3, null, posTrant);
-            LoadDropExpData(3, null, posTrant);
+            LoadDropExpData(3, null, pos);
+            LoadDropExpData(3, null, pos);
             publicExpCount = 0;
             return;
         }
         if (publicExpCount == 15)
         {
             publicExpCount = 0;
-            LoadDropExpData(2, null, posTrant);
+            LoadDropExpData(2, null, pos);
             return;
         }
         if (publicExpCount == 5)
@@ -287,7 +287,7 @@ public class ScenarioManage : MonoBehaviour {
             return;
         }
         publicExpCount = publicExpCount - value;
-        LoadDropExpData(rand, null, posTrant);
+        LoadDropExpData(rand, null, pos);
     }
 
     /// <summary>
