@@ -110,9 +110,9 @@ public class CUIRole : MainUI
         GetStr(type, out str1, out str2);
         upDescribe.text = str1 + att + "," + str2 + nextAtt;
         int needGoldCount = Hero.Instance.curPlandCurLv.GetUpAttributeLv(type);
-        int havGoldCount = Hero.Instance.currency.GetGold();
+        int haveGoldCount = Hero.Instance.currency.GetGold();
         needGold.text = needGoldCount.ToString();
-        haveGold.text = havGoldCount.ToString();
+        haveGold.text = haveGoldCount.ToString();
 
         // The index into listLv is the EAttribute value itself. This holds only because FindBtn
         // adds the six buttons in the order life, speed, turn, bullet attack, missile attack,
