@@ -229,8 +229,7 @@ public class Hero {
         // TryGetValue leaves this null when the id is not owned, so callers get null rather than
         // an exception.
         PlandCurLv data;
-        if (havePlane.TryGetValue(id, out data))
-            return data;
+        havePlane.TryGetValue(id, out data);
         return data;
     }
 

@@ -34,20 +34,14 @@ public class ScenarioManage : MonoBehaviour {
     public CPlayer GetPlayerData(int oid)
     {
         CPlayer val = null;
-        if (mapPlayer.TryGetValue(oid, out val))
-        {
-            return val;
-        }
+        mapPlayer.TryGetValue(oid, out val);
         return val;
     }
 
     public CDropProps GetDroprops(int oid)
     {
         CDropProps val = null;
-        if (mapDroprops.TryGetValue(oid, out val))
-        {
-            return val;
-        }
+        mapDroprops.TryGetValue(oid, out val);
         return val;
     }
 
